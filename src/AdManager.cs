@@ -14,7 +14,7 @@ public class AdManager : MonoBehaviour
     public static AdManager instance;
     //-----------------AdMob Ads----------------
     string adUnitId1;
-    string rewardedAdUnitID;
+    string rewardedAdUnitID = "YOUR_ADMOB_REWARDED_UNIT_ID";
 
     RewardBasedVideoAd rewardBasedVideo;
     public BannerView bannerView;
@@ -110,11 +110,22 @@ public class AdManager : MonoBehaviour
     }
     public void RequestRewardBasedVideo()
     {
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+        simpleRequestRewarded();
     }
 
 
     public void simpleRequestRewarded()
     {
+        AdRequest request = new AdRequest.Builder().Build();
+        rewardBasedVideo.LoadAd(request, rewardedAdUnitID);
     }
     public void ShowRewardedVideo()
     {

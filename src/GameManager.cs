@@ -245,16 +245,15 @@ public class GameManager: MonoBehaviour
     }
 
     /// <summary>
-    /// Shuffles the list in place by swapping from the back. Random.Range(0, n) with ints excludes
-    /// n, so a card is never swapped with itself, which makes this Sattolo's variant rather than a
-    /// uniform Fisher–Yates. The generic parameter named List is unused and hides nothing, since
-    /// the argument type is fixed to List&lt;Sprite&gt;.
+    /// Shuffles the list in place by swapping from the back (Fisher–Yates). Random.Range(0, n + 1)
+    /// with ints excludes n + 1, so a card may also keep its place. The generic parameter named
+    /// List is unused and hides nothing, since the argument type is fixed to List&lt;Sprite&gt;.
     /// </summary>
     public static void ShuffleDeck<List>(List<Sprite> arr)
     {
         for (int n = arr.Count - 1; n > 0; n--)
         {
-            var rnd = UnityEngine.Random.Range(0, n);
+            var rnd = UnityEngine.Random.Range(0, n + 1);
             var tempGO = arr[n]; // We start at the back, grab it
             arr[n] = arr[rnd]; // Assign a random index to the back object
             arr[rnd] = tempGO; // Assign the back object to the random object's previous position
@@ -431,9 +430,8 @@ public class GameManager: MonoBehaviour
     //REWARDED
     public void RewardedGift()
     {
-        // Restarts the timer that the game-over path cancelled. The new cards reuse the names
-        // Card_0 to Card_7, which the name parsing in SortPyramid and Undo reads as pyramid
-        // indices.
+        // Restarts the timer that the game-over path cancelled. The new cards are named after the
+        // cards already dealt (Card_52 onwards), so that Undo returns them to the stock.
         InvokeRepeating("InvokeTimer", 0, 1f);
         _deck = new List<Sprite>();
 
@@ -464,7 +462,7 @@ public class GameManager: MonoBehaviour
 
         for (int i = 0; i < 8; i++)
         {
-            var temp = new GameObject("Card_" + i);
+            var temp = new GameObject("Card_" + deckHolder.childCount);
             temp.AddComponent<Image>();
             temp.AddComponent<Card>();
             temp.AddComponent<Button>();
@@ -1011,6 +1009,8 @@ public class GameManager: MonoBehaviour
                     gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                     gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
 
+                    endtime.GetComponent<Text>().text = Timer.GetComponent<Text>().text;
+                    endpoint.GetComponent<Text>().text = point_text.GetComponent<Text>().text;
                     // When a rewarded video is ready, the panel offering extra cards (child 1)
                     // slides in in place of the end panel. The lose event, the interstitial and
                     // the sound are held back until finishGame.
@@ -1027,8 +1027,6 @@ public class GameManager: MonoBehaviour
 
                         gameEndPanel.GetChild(1).DOLocalMove(Vector2.zero, .3f).SetDelay(.5f);
                     }
-                    endtime.GetComponent<Text>().text = Timer.GetComponent<Text>().text;
-                    endpoint.GetComponent<Text>().text = point_text.GetComponent<Text>().text;
                 }
                 SortPyramid();
             }
@@ -1222,6 +1220,8 @@ public class GameManager: MonoBehaviour
                 gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                 gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
 
+                endtime.GetComponent<Text>().text = Timer.GetComponent<Text>().text;
+                endpoint.GetComponent<Text>().text = point_text.GetComponent<Text>().text;
                 if (Advertisement.IsReady("rewardedVideo") == false)
                 {
                     print("12");
@@ -1236,8 +1236,6 @@ public class GameManager: MonoBehaviour
                     gameEndPanel.GetChild(1).DOLocalMove(Vector2.zero, .3f).SetDelay(.5f);
                 }
                 print("12");
-                endtime.GetComponent<Text>().text = Timer.GetComponent<Text>().text;
-                endpoint.GetComponent<Text>().text = point_text.GetComponent<Text>().text;
             }
             SortPyramid();
         }
