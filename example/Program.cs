@@ -54,7 +54,7 @@ public static class Program
         }
     }
 
-    static void Run(string command)
+    public static void Run(string command)
     {
         if (command == "esc")
         {
