@@ -26,6 +26,15 @@ public class GameTests
         Assert.Equal("00:00", play.TextOf(game.Timer));
     }
 
+    // The end panel has slid in with the lose event, carrying the game's time, the interstitial and the lose sound.
+    static void Lost(Play play, string time)
+    {
+        Assert.Equal(0f, play.game.gameEndPanel.GetChild(0).localPosition.y, 1);
+        Assert.Contains("event: game_finish_player_lose time=" + time, play.Output);
+        Assert.Contains("interstitial shown", play.Output);
+        Assert.Contains("sound: loseSound", play.Output);
+    }
+
     static GameObject Dialog()
     {
         return Engine.Roots().LastOrDefault(root => root.name == "MNPopup");
@@ -186,11 +195,8 @@ public class GameTests
             GameManager game = play.game;
             play.Run(2f);
             play.DrawAll();
-            Assert.Equal(0f, game.gameEndPanel.GetChild(0).localPosition.y, 1);
             Assert.Equal("GAME OVER", play.TextOf(game.gameEndText));
-            Assert.Contains("event: game_finish_player_lose time=00:02", play.Output);
-            Assert.Contains("interstitial shown", play.Output);
-            Assert.Contains("sound: loseSound", play.Output);
+            Lost(play, "00:02");
         }
     }
 
@@ -247,11 +253,8 @@ public class GameTests
             play.DrawAll();
             Program.Run("finishGameButton");
             play.Run(1f);
-            Assert.Equal(0f, game.gameEndPanel.GetChild(0).localPosition.y, 1);
             Assert.True(game.gameEndPanel.GetChild(1).position.y > Screen.height);
-            Assert.Contains("event: game_finish_player_lose time=00:01", play.Output);
-            Assert.Contains("interstitial shown", play.Output);
-            Assert.Contains("sound: loseSound", play.Output);
+            Lost(play, "00:01");
         }
     }
 

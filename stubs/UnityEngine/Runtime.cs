@@ -18,7 +18,10 @@ namespace UnityEngine
             get { return 1334; }
         }
 
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static ScreenOrientation orientation
+        {
+            get { return ScreenOrientation.Portrait; }
+        }
 
         public static bool fullScreen { get; set; }
     }

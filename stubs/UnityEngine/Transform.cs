@@ -16,7 +16,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public int childCount
@@ -95,21 +94,17 @@ namespace UnityEngine
 
         public Rect rect
         {
-            get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect(sizeDelta.x, sizeDelta.y); }
         }
     }
 
     public struct Rect
     {
-        public float x;
-        public float y;
         public float width;
         public float height;
 
-        public Rect(float x, float y, float width, float height)
+        public Rect(float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
