@@ -75,8 +75,14 @@ public static class Program
             Console.WriteLine("nothing to click named \"" + command + "\"");
             return;
         }
-        EventSystem.current.SetSelectedGameObject(found.gameObject);
-        found.onClick.Invoke();
+        Click(found);
+    }
+
+    // As the engine's event system clicks: it selects the object, then runs the button's listeners.
+    public static void Click(Button button)
+    {
+        EventSystem.current.SetSelectedGameObject(button.gameObject);
+        button.onClick.Invoke();
     }
 
     // The last button of that name in drawing order, that is the one on top.

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -54,8 +53,7 @@ public sealed class Play : IDisposable
     // As the start clicks an object, but by the object itself.
     public void Click(Transform card)
     {
-        EventSystem.current.SetSelectedGameObject(card.gameObject);
-        card.GetComponent<Button>().onClick.Invoke();
+        Program.Click(card.GetComponent<Button>());
     }
 
     public string TextOf(Transform node)
