@@ -119,39 +119,22 @@ namespace DG.Tweening
     {
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                Vector3 from = target.position;
-                return part => target.position = from + (endValue - from) * part;
-            });
+            return To(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                Vector3 from = target.localPosition;
-                return part => target.localPosition = from + (endValue - from) * part;
-            });
+            return To(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                Vector3 from = target.eulerAngles;
-                return part => target.eulerAngles = from + (endValue - from) * part;
-            });
+            return To(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
         }
 
         public static Tween DOScale(this Transform target, float endValue, float duration)
         {
-            Vector3 end = new Vector3(endValue, endValue, endValue);
-            return DOTween.Add(target, duration, () =>
-            {
-                Vector3 from = target.localScale;
-                return part => target.localScale = from + (end - from) * part;
-            });
+            return To(target, () => target.localScale, v => target.localScale = v, new Vector3(endValue, endValue, endValue), duration);
         }
 
         public static Tween DOFade(this Image target, float endValue, float duration)
@@ -162,6 +145,15 @@ namespace DG.Tweening
         public static Tween DOFade(this Text target, float endValue, float duration)
         {
             return Fade(target, endValue, duration);
+        }
+
+        static Tween To(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration)
+        {
+            return DOTween.Add(target, duration, () =>
+            {
+                Vector3 from = get();
+                return part => set(from + (endValue - from) * part);
+            });
         }
 
         static Tween Fade(Graphic target, float endValue, float duration)
