@@ -956,7 +956,7 @@ public class GameManager: MonoBehaviour
                     {
                         if (item != null)
                         {
-                            if (item.GetComponent<Image>().sprite.name != "cardBG")
+                            if (item.GetComponent<Card>().cardToOpen.Count == 0)
                             {
                                 if (item.GetComponent<Card>()._cardnumber + 1 == throwedList[throwedList.Count - 1].GetComponent<Card>()._cardnumber ||
                                         item.GetComponent<Card>()._cardnumber == throwedList[throwedList.Count - 1].GetComponent<Card>()._cardnumber + 1 ||
@@ -1168,7 +1168,7 @@ public class GameManager: MonoBehaviour
                 {
                     if (item != null)
                     {
-                        if (item.GetComponent<Image>().sprite.name != "cardBG")
+                        if (item.GetComponent<Card>().cardToOpen.Count == 0)
                         {
                             if (item.GetComponent<Card>()._cardnumber + 1 == throwedList[throwedList.Count - 1].GetComponent<Card>()._cardnumber ||
                                     item.GetComponent<Card>()._cardnumber == throwedList[throwedList.Count - 1].GetComponent<Card>()._cardnumber + 1 ||

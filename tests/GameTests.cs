@@ -207,6 +207,41 @@ public class GameTests
         {
             play.DrawAll(9);
             Assert.False(play.game.gameEndPanel.gameObject.activeSelf);
+
+            // The only move left is a card that a play has just uncovered and that is still turning when
+            // the last draw, then a play, is judged.
+            play.Start();
+            GameManager game = play.game;
+            foreach (Transform card in game.throwableCards)
+            {
+                play.Force(card, 12);
+            }
+            play.Force(game.throwableCards[18], 8);
+            play.Force(game.throwableCards[19], 7);
+            play.Force(game.throwableCards[9], 5);
+            play.Force(game.throwableCards[20], 4);
+            play.Force(game.throwableCards[10], 3);
+            foreach (Transform card in game.deckList)
+            {
+                play.Force(card, 9);
+            }
+            play.Force(game.deckList[0], 6);
+            while (game.deckList.Count > 1)
+            {
+                play.Click(game.deckList[game.deckList.Count - 1]);
+            }
+            play.Click(game.throwableCards[18]);
+            play.Run(0.6f);
+            play.Click(game.throwableCards[19]);
+            play.Click(game.deckList[0]);
+            play.Run(0.6f);
+            Assert.False(game.gameEndPanel.gameObject.activeSelf);
+            play.Click(game.throwableCards[9]);
+            play.Run(0.6f);
+            play.Click(game.throwableCards[20]);
+            play.Run(0.6f);
+            Assert.False(game.gameEndPanel.gameObject.activeSelf);
+            Assert.Equal(400, game.Points);
         }
     }
 
