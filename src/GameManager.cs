@@ -289,9 +289,9 @@ public class GameManager: MonoBehaviour
     {
         CleanGame();
         // The delay has to outlast the 0.01 s destroy in CleanGame; see the note there.
-        StartCoroutine(asd());
+        StartCoroutine(StartHandAfterClean());
     }
-    private IEnumerator asd()
+    private IEnumerator StartHandAfterClean()
     {
         
         yield return new WaitForSeconds(0.03f);
@@ -564,10 +564,10 @@ public class GameManager: MonoBehaviour
                         }
                         if (!inPlace)
                         {
-                            Transform trtr = throwableCards[i];
+                            Transform movingCard = throwableCards[i];
                             throwableCards[i].DOMove(new Vector3(j * (Screen.width / 4f), Screen.height - 450 * screenHeight), .5f).OnComplete(() =>
                             {
-                                trtr.GetComponent<Card>().isMoving = false;
+                                movingCard.GetComponent<Card>().isMoving = false;
                             });
                             throwableCards[i].GetComponent<Card>().isMoving = true;
                         }
@@ -616,10 +616,10 @@ public class GameManager: MonoBehaviour
                         }
                         if (!inPlace)
                         {
-                            Transform trtr = throwableCards[i];
+                            Transform movingCard = throwableCards[i];
                             throwableCards[i].DOMove(new Vector3(j * (Screen.width / 4f) - (Screen.width / 20f), Screen.height - 450 * screenHeight), .5f).OnComplete(() =>
                             {
-                                trtr.GetComponent<Card>().isMoving = false;
+                                movingCard.GetComponent<Card>().isMoving = false;
                             });
                             throwableCards[i].GetComponent<Card>().isMoving = true;
                         }
@@ -665,10 +665,10 @@ public class GameManager: MonoBehaviour
                         }
                         if (!inPlace)
                         {
-                            Transform trtr = throwableCards[i];
+                            Transform movingCard = throwableCards[i];
                             throwableCards[i].DOMove(new Vector3(j * (Screen.width / 4f) + (Screen.width / 20f), Screen.height - 450 * screenHeight), .5f).OnComplete(() =>
                             {
-                                trtr.GetComponent<Card>().isMoving = false;
+                                movingCard.GetComponent<Card>().isMoving = false;
                             });
                             throwableCards[i].GetComponent<Card>().isMoving = true;
                         }
@@ -729,10 +729,10 @@ public class GameManager: MonoBehaviour
                     }
                     if (!inPlace)
                     {
-                        Transform trtr = throwableCards[i];
+                        Transform movingCard = throwableCards[i];
                         throwableCards[i].DOMove(new Vector3(j * (Screen.width / 10f) - (Screen.width / 20f), Screen.height - 450 * screenHeight - d * ((throwableCards[i].GetComponent<RectTransform>().rect.height / 3) * 0.7f) * screenHeight), .5f).OnComplete(() =>
                         {
-                            trtr.GetComponent<Card>().isMoving = false;
+                            movingCard.GetComponent<Card>().isMoving = false;
                         });
                         throwableCards[i].GetComponent<Card>().isMoving = true;
                     }
@@ -784,10 +784,10 @@ public class GameManager: MonoBehaviour
                     }
                     if (!inPlace)
                     {
-                        Transform trtr = throwableCards[i];
+                        Transform movingCard = throwableCards[i];
                         throwableCards[i].DOMove(new Vector3(j * (Screen.width / 10f), Screen.height - 450 * screenHeight - d * ((throwableCards[i].GetComponent<RectTransform>().rect.height / 3) * 0.7f) * screenHeight), .5f).OnComplete(() =>
                         {
-                            trtr.GetComponent<Card>().isMoving = false;
+                            movingCard.GetComponent<Card>().isMoving = false;
                         });
                         throwableCards[i].GetComponent<Card>().isMoving = true;
                     }
@@ -841,10 +841,10 @@ public class GameManager: MonoBehaviour
                     }
                     if (!inPlace)
                     {
-                        Transform trtr = throwableCards[i];
+                        Transform movingCard = throwableCards[i];
                         throwableCards[i].DOMove(new Vector3(j * (Screen.width / 10f) - (Screen.width / 20f), Screen.height - 450 * screenHeight - d * ((throwableCards[i].GetComponent<RectTransform>().rect.height / 3) * 0.7f) * screenHeight), .5f).OnComplete(() =>
                         {
-                            trtr.GetComponent<Card>().isMoving = false;
+                            movingCard.GetComponent<Card>().isMoving = false;
                         });
                         throwableCards[i].GetComponent<Card>().isMoving = true;
                     }
@@ -884,34 +884,34 @@ public class GameManager: MonoBehaviour
                 child.DOMove(new Vector2(Screen.width - Screen.width / 3.5f, 300 * screenHeight), .5f);
             }
         }
-        foreach (Transform sd in throwableCards)
+        foreach (Transform child in throwableCards)
         {
-            if (sd != null)
+            if (child != null)
             {
-                if (sd.GetComponent<Card>().isMoving == false)
+                if (child.GetComponent<Card>().isMoving == false)
                 {
                     // Restores draw order from the index in each card's name, so lower-indexed,
                     // covering rows draw on top of the cards they cover. Cards still moving keep
                     // the last-sibling place they got when thrown.
                     _array1 = new string[2];
-                    result1 = sd.name.Replace("Card", string.Empty);
+                    result1 = child.name.Replace("Card", string.Empty);
                     _array1 = result1.Split('_');
                     number1 = int.Parse(_array1[1]);
-                    sd.SetSiblingIndex(number1);
+                    child.SetSiblingIndex(number1);
                     
                 }
             }
         }
 
-        foreach (Transform sd in deckList)
+        foreach (Transform child in deckList)
         {
-            if (sd != null)
+            if (child != null)
             {
                 _array1 = new string[2];
-                result1 = sd.name.Replace("Card", string.Empty);
+                result1 = child.name.Replace("Card", string.Empty);
                 _array1 = result1.Split('_');
                 number1 = int.Parse(_array1[1]);
-                sd.SetSiblingIndex(number1);
+                child.SetSiblingIndex(number1);
                 
             }
         }
