@@ -246,10 +246,9 @@ public class GameManager: MonoBehaviour
 
     /// <summary>
     /// Shuffles the list in place by swapping from the back (Fisher–Yates). Random.Range(0, n + 1)
-    /// with ints excludes n + 1, so a card may also keep its place. The generic parameter named
-    /// List is unused and hides nothing, since the argument type is fixed to List&lt;Sprite&gt;.
+    /// with ints excludes n + 1, so a card may also keep its place.
     /// </summary>
-    public static void ShuffleDeck<List>(List<Sprite> arr)
+    public static void ShuffleDeck(List<Sprite> arr)
     {
         for (int n = arr.Count - 1; n > 0; n--)
         {
@@ -310,9 +309,9 @@ public class GameManager: MonoBehaviour
         _deck = new List<Sprite>();
         foreach (Sprite _sprites in cardSprites)
             _deck.Add(_sprites);
-        ShuffleDeck<List<Sprite>>(_deck);
-        ShuffleDeck<List<Sprite>>(_deck);
-        ShuffleDeck<List<Sprite>>(_deck);
+        ShuffleDeck(_deck);
+        ShuffleDeck(_deck);
+        ShuffleDeck(_deck);
         CreateDeck();
         SortPyramid();
         Points = 0;

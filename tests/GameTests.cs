@@ -454,13 +454,13 @@ public class GameTests
     {
         List<Sprite> deck = Enumerable.Range(0, 52).Select(i => new Sprite("card_" + i)).ToList();
         List<Sprite> shuffled = deck.ToList();
-        GameManager.ShuffleDeck<List<Sprite>>(shuffled);
+        GameManager.ShuffleDeck(shuffled);
         Assert.Equal(deck.OrderBy(s => s.name), shuffled.OrderBy(s => s.name));
         bool kept = false;
         for (int i = 0; i < 64 && !kept; i++)
         {
             List<Sprite> two = deck.Take(2).ToList();
-            GameManager.ShuffleDeck<List<Sprite>>(two);
+            GameManager.ShuffleDeck(two);
             kept = two[0] == deck[0];
         }
         Assert.True(kept);
