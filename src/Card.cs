@@ -24,7 +24,7 @@ public class Card : MonoBehaviour
     /// <summary>
     /// Order matters: index i gives the suit in _Color and cardTypeNumber = i + 1.
     /// </summary>
-    private string[] splitArray = new string[4] {
+    private string[] suitNames = new string[4] {
         "karo",
         "sinek",
         "kupa",
@@ -66,21 +66,18 @@ public class Card : MonoBehaviour
 
         if (_objectName != null)
         {
-            for (int i = 0; i < splitArray.Length; i++)
+            for (int i = 0; i < suitNames.Length; i++)
             {
                 // The first suit word found wins, so a name must hold only one of them.
-                if (_objectName.Contains(splitArray[i]))
+                if (_objectName.Contains(suitNames[i]))
                 {
 
 
                     // Strips the suit word, so "kupa_4" becomes "_4" and the number is at index 1
                     // after the split.
-                    result = _objectName.Replace(splitArray[i], string.Empty);
+                    result = _objectName.Replace(suitNames[i], string.Empty);
 
-                    _array = result.Split(new char[1]
-                    {
-                    '_'
-                    });
+                    _array = result.Split('_');
 
                     if (i <= 3)
                     {

@@ -892,7 +892,6 @@ public class GameManager: MonoBehaviour
                     // Restores draw order from the index in each card's name, so lower-indexed,
                     // covering rows draw on top of the cards they cover. Cards still moving keep
                     // the last-sibling place they got when thrown.
-                    _array1 = new string[2];
                     result1 = child.name.Replace("Card", string.Empty);
                     _array1 = result1.Split('_');
                     number1 = int.Parse(_array1[1]);
@@ -906,7 +905,6 @@ public class GameManager: MonoBehaviour
         {
             if (child != null)
             {
-                _array1 = new string[2];
                 result1 = child.name.Replace("Card", string.Empty);
                 _array1 = result1.Split('_');
                 number1 = int.Parse(_array1[1]);
