@@ -981,7 +981,7 @@ public class GameManager: MonoBehaviour
                         gameEndText.GetComponent<Text>().text = "KAZANDINIZ";
                     }
                     gameEndPanel.gameObject.SetActive(true);
-                    gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, 0.3f);
+                    gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, fadetime);
                     gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                     gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
                     gameEndPanel.GetChild(0).DOLocalMove(Vector2.zero, .3f).SetDelay(.5f);
@@ -1002,7 +1002,7 @@ public class GameManager: MonoBehaviour
                         gameEndText.GetComponent<Text>().text = "OYUN BİTTİ";
                     }
                     gameEndPanel.gameObject.SetActive(true);
-                    gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, 0.3f);
+                    gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, fadetime);
                     gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                     gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
 
@@ -1193,7 +1193,7 @@ public class GameManager: MonoBehaviour
                     gameEndText.GetComponent<Text>().text = "KAZANDINIZ";
                 }
                 gameEndPanel.gameObject.SetActive(true);
-                gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, 0.3f);
+                gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, fadetime);
                 gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                 gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
                 gameEndPanel.GetChild(0).DOLocalMove(Vector2.zero, .3f).SetDelay(.5f);
@@ -1213,7 +1213,7 @@ public class GameManager: MonoBehaviour
                     gameEndText.GetComponent<Text>().text = "OYUN BİTTİ";
                 }
                 gameEndPanel.gameObject.SetActive(true);
-                gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, 0.3f);
+                gameEndPanel.GetComponent<Image>().DOFade(150f / 255f, fadetime);
                 gameEndPanel.GetChild(0).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 20 * screenHeight);
                 gameEndPanel.GetChild(1).position = new Vector2(Screen.width / 2, Screen.height + gameEndPanel.GetChild(0).GetComponent<RectTransform>().rect.height / 2 + 100 * screenHeight);
 
